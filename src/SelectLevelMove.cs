@@ -1,0 +1,58 @@
+using UnityEngine;
+
+public class SelectLevelMove : MonoBehaviour {
+    private float touchChangX = 0f;
+    //跳转变量
+    private bool flag = false;
+    private bool isMove;
+    public float heightOffset;
+    public GameObject[] pages;
+    private int currentPage;
+    public float pageInterval=3.5f;
+	// Use this for initialization
+	void Start () {
+	    flag = false;
+        touchChangX = 0f;
+        isMove = false;
+        iTween.MoveTo(gameObject, new Vector3(-pageInterval * currentPage, -0.14f + heightOffset, 0), 0.9f);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        if (Input.GetMouseButtonDown(0) && !flag)
+        {
+            touchChangX = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
+            flag = true;
+        }
+        if (Input.GetMouseButtonUp(0))
+        {
+            flag = false;
+            isMove = false;
+        }
+        if (Input.GetMouseButton(0) && flag)
+        {
+            if (!isMove)
+            {
+                float touchChangX2 = touchChangX - Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
+                if (touchChangX2 > 0.5f)
+                {
+                    isMove = true;
+                    if (currentPage < pages.Length - 1)
+                    {
+                        currentPage++;
+                        iTween.MoveTo(gameObject, new Vector3(-pageInterval * currentPage, -0.14f + heightOffset, 0), 0.9f);
+                    }
+                }
+                if (touchChangX2 < -0.5f)
+                {
+                    isMove = true;
+                    if (currentPage > 0)
+                    {
+                        currentPage--;
+                        iTween.MoveTo(gameObject, new Vector3(-pageInterval * currentPage, -0.14f + heightOffset, 0), 0.9f);
+                    }
+                }
+            }
+        }
+	}
+}
