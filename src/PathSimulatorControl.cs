@@ -115,7 +115,7 @@ public class PathSimulatorControl : MonoBehaviour {
 		{
 			counterGameObject.transform.localPosition = new Vector3(-1 + 2 * positionPercent, -0.07f, -0.02f);
 		}
-		currentDestination.FreshStationState();
+		currentDestination.FreshStationState(1);
 		counterGameObject.SetActive(true);
 	}
 }

@@ -67,7 +67,7 @@ public class SchoolBusVieControl : MonoBehaviour {
 			if (levelPath.CurrentDestination.enabled)
 			{
 				Debug.Log(currentDistanceVector + " --> " + levelPath.CurrentDestination.gameObject.name + " --> " + levelPath.currentDestinationIndex); 
-				levelPath.CurrentDestination.BeginMission();
+				levelPath.CurrentDestination.BeginMission(1);
 				hasAction = true;
 			}
 			else
