@@ -148,13 +148,13 @@ public static partial class Scenes
 				int level = page * 10 + i + 1;
 				LevelButtonControl button = Make<LevelButtonControl>("Button_" + level, move.pages[page], -1.2f + 0.6f * (i % 5), i < 5 ? 0.3f : -0.3f);
 				button.button = button.gameObject.AddComponent<tk2dUIItem>();
-				button.lockLevel = Sprite("Lock", button);
-				button.one = Sprite("One", button);
-				button.ten = Sprite("Ten", button);
-				button.star1 = Sprite("Star1", button);
-				button.star2 = Sprite("Star2", button);
-				button.star3 = Sprite("Star3", button);
-				button.goItems = new tk2dSprite[] { Sprite("Go", button), Sprite("GoRing", button) };
+				button.lockLevel = Sprite("Lock_" + level, button);
+				button.one = Sprite("One_" + level, button);
+				button.ten = Sprite("Ten_" + level, button);
+				button.star1 = Sprite("Star1_" + level, button);
+				button.star2 = Sprite("Star2_" + level, button);
+				button.star3 = Sprite("Star3_" + level, button);
+				button.goItems = new tk2dSprite[] { Sprite("Go_" + level, button), Sprite("GoRing_" + level, button) };
 			}
 		}
 		control.pages = move.pages;

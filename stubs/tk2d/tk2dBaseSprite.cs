@@ -28,6 +28,17 @@ public class tk2dBaseSprite : MonoBehaviour
 		return id;
 	}
 
+	// The name of the sprite shown, for the host to print.
+	public string CurrentSpriteName
+	{
+		get
+		{
+			foreach (KeyValuePair<string, int> pair in spriteIds)
+				if (pair.Value == spriteId) return pair.Key;
+			return null;
+		}
+	}
+
 	public void SetSprite (string spriteName)
 	{
 		spriteId = GetSpriteIdByName(spriteName);
