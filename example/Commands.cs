@@ -104,8 +104,8 @@ public static class Commands
 			Type type = c.GetType();
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
 				if (!typeof(Delegate).IsAssignableFrom(f.FieldType)) text.Append(" " + f.Name + "=" + Text(f.GetValue(c)) + ";");
-			foreach (PropertyInfo p in type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
-				if (p.CanRead && p.GetIndexParameters().Length == 0) text.Append(" " + p.Name + "=" + Text(p.GetValue(c)) + ";");
+			foreach (PropertyInfo p in type.GetProperties(BindingFlags.Instance | BindingFlags.Public))
+				if (p.CanRead && p.GetIndexParameters().Length == 0 && (p.DeclaringType == type || p.DeclaringType.Namespace != "UnityEngine")) text.Append(" " + p.Name + "=" + Text(p.GetValue(c)) + ";");
 		}
 		return text.ToString();
 	}
