@@ -7,14 +7,18 @@ public class CountSplineLength : MonoBehaviour {
 	
 	public Spline spline;
 	
+	public float GetLength () {
+		return GetLength(spline);
+	}
+	
 	/// <summary>
 	/// Sum of the straight distances from node to node, in node order.
 	/// </summary>
-	public float GetLength () {
+	public static float GetLength (Spline path) {
 		float length = 0;
-		for (int i = 1; i < spline.splineNodesArray.Count; i++) 
+		for (int i = 1; i < path.splineNodesArray.Count; i++) 
 		{
-			length += Vector3.Distance(spline.splineNodesArray[i - 1].position, spline.splineNodesArray[i].position);
+			length += Vector3.Distance(path.splineNodesArray[i - 1].position, path.splineNodesArray[i].position);
 		}
 		return length;
 	}

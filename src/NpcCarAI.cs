@@ -22,11 +22,7 @@ public class NpcCarAI : MonoBehaviour {
 	/// The path's length is measured here, so trafficWay has to be set before this is called.
 	/// </summary>
 	public void StartParkingNpc () {
-		wayLength = 0;
-		for (int i = 1; i < trafficWay.splineNodesArray.Count; i++) 
-		{
-			wayLength += Vector3.Distance(trafficWay.splineNodesArray[i - 1].position, trafficWay.splineNodesArray[i].position);
-		}
+		wayLength = CountSplineLength.GetLength(trafficWay);
 		inDriving = wayLength > 0;
 	}
 	

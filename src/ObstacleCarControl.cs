@@ -24,11 +24,7 @@ public class ObstacleCarControl : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		pathLength = 0;
-		for (int i = 1; i < path.splineNodesArray.Count; i++) 
-		{
-			pathLength += Vector3.Distance(path.splineNodesArray[i - 1].position, path.splineNodesArray[i].position);
-		}
+		pathLength = CountSplineLength.GetLength(path);
 		if (pathLength > 0) 
 		{
 			MoveOnPath();

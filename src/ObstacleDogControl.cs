@@ -10,7 +10,6 @@ public class ObstacleDogControl : MonoBehaviour {
 	/// Fraction of the path per second.
 	/// </summary>
 	public float walkSpeed = 0.02f;
-	public WrapMode wrapMode = WrapMode.Loop;
 	public Spline pathSpline;
 	
 	public float offSet;
@@ -36,23 +35,11 @@ public class ObstacleDogControl : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// offSet moves the dog's start point on the spline; with Loop wrapping, 1.2 maps to 0.2.
+	/// offSet moves the dog's start point on the spline; the walk loops, so 1.2 maps to 0.2.
 	/// </summary>
 	void MoveOnPath () {
-		clampedParam = WrapValue(passedTime + offSet, 0f, 1f, wrapMode);
+		clampedParam = Mathf.Repeat(passedTime + offSet, 1f);
 		transform.position = pathSpline.GetPositionOnSpline(clampedParam);
 		transform.rotation = pathSpline.GetOrientationOnSpline(clampedParam);
-	}
-	
-	private float WrapValue (float v, float start, float end, WrapMode wMode) {
-		switch (wMode)
-		{
-			case WrapMode.Once:
-			case WrapMode.ClampForever: return Mathf.Clamp(v, start, end);
-			case WrapMode.Default:
-			case WrapMode.Loop: return Mathf.Repeat(v, end - start) + start;
-			case WrapMode.PingPong: return Mathf.PingPong(v, end - start) + start;
-			default: return v;
-		}
 	}
 }
