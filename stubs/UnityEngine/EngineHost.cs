@@ -57,16 +57,6 @@ namespace UnityEngine
 
 		internal static void Register(GameObject go) { objects.Add(go); }
 
-		internal static Type FindType(string name)
-		{
-			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type type = assembly.GetType(name) ?? assembly.GetType("UnityEngine." + name);
-				if (type != null) return type;
-			}
-			return null;
-		}
-
 		// Awake and OnEnable wait while a scene or prefab builder, or a clone, is being put together.
 		internal static void Added(Behaviour b)
 		{
@@ -270,7 +260,6 @@ namespace UnityEngine
 		{
 			invokes.Add(new Invocation { target = target, method = method, due = Time.time + delay });
 		}
-		internal static void CancelInvokes(MonoBehaviour target) { invokes.RemoveAll(i => i.target == target); }
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
@@ -279,10 +268,6 @@ namespace UnityEngine
 			Advance(r);
 			if (!r.done) routines.Add(r);
 			return new Coroutine(r);
-		}
-		internal static void StopCoroutines(MonoBehaviour owner)
-		{
-			foreach (Routine r in routines) if (r.owner == owner) r.done = true;
 		}
 		internal static bool Finished(object routine) { return ((Routine)routine).done; }
 

@@ -35,14 +35,6 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject.keptOnLoad = true;
 		}
 		public static Object Instantiate(Object original) { return EngineHost.Clone(original); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = EngineHost.Clone(original);
-			Transform t = copy is GameObject ? ((GameObject)copy).transform : ((Component)copy).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return copy;
-		}
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> found = new List<Object>();
@@ -103,7 +95,6 @@ namespace UnityEngine
 			if (c is Behaviour) EngineHost.Added((Behaviour)c);
 			return c;
 		}
-		public Component AddComponent(string className) { return AddComponent(EngineHost.FindType(className)); }
 
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type)
@@ -143,13 +134,10 @@ namespace UnityEngine
 				if (c is MonoBehaviour && !c.destroyed) EngineHost.Call((MonoBehaviour)c, methodName, value);
 		}
 
-		public bool CompareTag(string other) { return tag == other; }
-
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		public static GameObject Find(string name)
 		{
@@ -163,11 +151,6 @@ namespace UnityEngine
 			foreach (GameObject go in EngineHost.SceneObjects())
 				if (go.tag == tag && go.activeInHierarchy) found.Add(go);
 			return found.ToArray();
-		}
-		public static GameObject FindWithTag(string tag)
-		{
-			GameObject[] found = FindGameObjectsWithTag(tag);
-			return found.Length > 0 ? found[0] : null;
 		}
 	}
 
@@ -183,7 +166,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public Component GetComponent(string type) { return owner.GetComponent(type); }
-		public T GetComponentInChildren<T>() where T : Component { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponents<T>() where T : Component { return owner.GetComponents<T>(); }
 		public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
 
@@ -191,7 +173,7 @@ namespace UnityEngine
 		public Renderer renderer { get { return owner.renderer; } }
 		public AudioSource audio { get { return owner.audio; } }
 		public Collider collider { get { return owner.collider; } }
-		public Camera camera { get { return owner.camera; } }
+		public Camera camera { get { return owner.GetComponent<Camera>(); } }
 	}
 
 	public class Behaviour : Component
@@ -215,13 +197,11 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time); }
-		public void CancelInvoke() { EngineHost.CancelInvokes(this); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName)
 		{
 			return StartCoroutine((IEnumerator)EngineHost.Call(this, methodName, null));
 		}
-		public void StopAllCoroutines() { EngineHost.StopCoroutines(this); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 

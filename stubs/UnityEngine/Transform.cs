@@ -35,7 +35,6 @@ namespace UnityEngine
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public Transform FindChild(string name)
@@ -44,7 +43,6 @@ namespace UnityEngine
 				if (child.name == name) return child;
 			return null;
 		}
-		public Transform Find(string name) { return FindChild(name); }
 
 		public Vector3 position
 		{
@@ -79,7 +77,5 @@ namespace UnityEngine
 			return new Vector3(Divide(p.x, localScale.x), Divide(p.y, localScale.y), Divide(p.z, localScale.z));
 		}
 		static float Divide(float value, float scale) { return scale == 0 ? 0 : value / scale; }
-		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 	}
 }
