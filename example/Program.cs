@@ -7,19 +7,19 @@ using UnityEngine;
 
 public static class Player
 {
-	/// <summary>Registers the builders, starts the ad server and loads the first scene.</summary>
-	public static void Boot()
+	/// <summary>Registers the builders, starts the ad server and loads the first scene ("Loading" unless another is named).</summary>
+	public static void Boot(string firstScene = "Loading")
 	{
 		EngineHost.Reset();
 		Scenes.Register();
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + AdServer.Start());
-		Application.LoadLevel("Loading");
+		Application.LoadLevel(firstScene);
 		EngineHost.Frame(Commands.FrameTime);
 	}
 
-	public static void Main()
+	public static void Main(string[] args)
 	{
-		Boot();
+		Boot(args.Length > 0 ? args[0] : "Loading");
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{

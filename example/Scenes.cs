@@ -13,6 +13,7 @@ public static partial class Scenes
 		EngineHost.RegisterScene("ChooseLevel", ChooseLevel);
 		EngineHost.RegisterScene("Help", Help);
 		EngineHost.RegisterScene("LightMappingScene", () => Make<LightMappingSceneControl>("LightMapping"));
+		EngineHost.RegisterScene("CityTest", CityTest);
 		for (int level = 1; level <= GameData.totalLevel; level++)
 			EngineHost.RegisterScene("Level" + level, Level);
 		EngineHost.RegisterPrefab("Prefab/WinMenu", WinMenu);
@@ -183,6 +184,18 @@ public static partial class Scenes
 		scroll.scrollButton = Item("ScrollButton", scroll, -1.3f, 0);
 		scroll.shuGang = Make("ScrollBar", null, -1.3f, 0.1f, 1);
 		scroll.verticalLimit = new Vector2(0, 2);
+	}
+
+	// The vehicle test scene: a vehicle on four wheel colliders, driven by CityTest's keys and GUI buttons.
+	static void CityTest()
+	{
+		VehicleControl vehicle = Make<VehicleControl>("Vehicle", null, 0, 1, 0);
+		vehicle.gameObject.AddComponent<Rigidbody>();
+		vehicle.frontLeftWheel = Make<WheelCollider>("FrontLeftWheel", vehicle, -1, 0, 2);
+		vehicle.frontRightWheel = Make<WheelCollider>("FrontRightWheel", vehicle, 1, 0, 2);
+		vehicle.rearLeftWheel = Make<WheelCollider>("RearLeftWheel", vehicle, -1, 0, -2);
+		vehicle.rearRightWheel = Make<WheelCollider>("RearRightWheel", vehicle, 1, 0, -2);
+		Make<CityTest>("CityTest").vehicleControl = vehicle;
 	}
 
 	static GameObject WinMenu()
