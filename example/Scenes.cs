@@ -26,7 +26,10 @@ public static partial class Scenes
 	{
 		GameObject go = new GameObject(name);
 		if (parent != null) go.transform.parent = parent is GameObject ? ((GameObject)parent).transform : ((Component)parent).transform;
+		// As laid out in a scene: the local values are the builder's, whatever the parent's.
 		go.transform.localPosition = new Vector3(x, y, z);
+		go.transform.localRotation = Quaternion.identity;
+		go.transform.localScale = Vector3.one;
 		return go;
 	}
 	static T Make<T>(string name, Object parent = null, float x = 0, float y = 0, float z = 0) where T : Component

@@ -7,7 +7,7 @@ using Xunit;
 public static class Play
 {
 	/// <summary>A fresh start, as a new process: the game's statics and the saved prefs cleared, then the player's boot.</summary>
-	public static void Boot()
+	public static void Boot(string firstScene = "Loading")
 	{
 		GameData.isGameOver = GameData.isStop = GameData.isWin = GameData.isDebugVersioin = false;
 		GameData.isOnSound = GameData.isOnBgm = GameData.isActiveGasBtn = true;
@@ -21,7 +21,7 @@ public static class Play
 		Application.platform = RuntimePlatform.Android;
 		GUI.heldButton = null;
 		Random.seed = 1;
-		Player.Boot();
+		Player.Boot(firstScene);
 	}
 
 	/// <summary>Boots and waits on the title screen until its buttons answer.</summary>
