@@ -14,6 +14,7 @@ public static class Play
 		GameData.soundValue = GameData.bgmValue = 1f;
 		GameData.currentLevel = 1;
 		GameData.lockLevel = 30;
+		GameData.loadingPlayerPrefs = null;
 		LoadingWidgetControl.currentType = LoadingWidgetControl.LoadType.LoadCity;
 		LoadingWidgetControl.Instance = null;
 		StopStage.parkingDirectionErrorCount = 0;
