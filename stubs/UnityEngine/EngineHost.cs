@@ -338,6 +338,7 @@ namespace UnityEngine
 		// copies. Arrays and lists are copied; events and delegates are not.
 		internal static Object Clone(Object original)
 		{
+			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = null;
