@@ -208,6 +208,9 @@ public static partial class Scenes
 		menu.s2 = Sprite("Star2", menu).gameObject;
 		menu.s3 = Sprite("Star3", menu).gameObject;
 		menu.resultStars = new tk2dSprite[] { menu.s1.GetComponent<tk2dSprite>(), menu.s2.GetComponent<tk2dSprite>(), menu.s3.GetComponent<tk2dSprite>() };
+		foreach (tk2dSprite star in menu.resultStars) star.SetSprite("LightStar");
+		menu.lightStarSpriteId = menu.resultStars[0].spriteId;
+		menu.darkStarSpriteId = menu.resultStars[0].GetSpriteIdByName("DarkStar");
 		menu.nextButton = Item("WinNext", menu);
 		menu.backButton = Item("WinBack", menu);
 		menu.resetButton = Item("WinRetry", menu);
