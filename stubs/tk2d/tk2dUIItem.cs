@@ -48,13 +48,6 @@ public class tk2dUIItem : MonoBehaviour
 		if (OnClickUIItem != null) OnClickUIItem(this);
 	}
 
-	// Host hook: a tap.
-	public void SimulateClick ()
-	{
-		Press();
-		Release();
-	}
-
 	void OnDisable ()
 	{
 		isPressed = false;
