@@ -29,7 +29,7 @@ namespace UnityEngine
 		static string pendingLevel;
 		internal static bool BuildingAsset;
 
-		public static string loadedLevelName { get; private set; }
+		internal static string loadedLevelName { get; private set; }
 
 		public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
 		public static void RegisterPrefab(string path, Func<GameObject> builder) { prefabBuilders[path] = builder; }
@@ -108,7 +108,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls a message method by name, private ones too; returns what it returns, or null when there is none.</summary>
-		public static object Call(Behaviour target, string name, object argument)
+		internal static object Call(Behaviour target, string name, object argument)
 		{
 			Type type = target.GetType();
 			string key = type.FullName + "." + name + (argument == null ? "" : "/" + argument.GetType().Name);
