@@ -119,7 +119,7 @@ public class iTween : MonoBehaviour
 		from = Current;
 		to = new Vector3(float.IsNaN(target.x) ? from.x : target.x, float.IsNaN(target.y) ? from.y : target.y, float.IsNaN(target.z) ? from.z : target.z);
 		if (!hasTarget) return;
-		foreach (iTween other in GetComponents<iTween>())
+		foreach (iTween other in gameObject.GetComponents<iTween>())
 			if (other != this && other.kind == kind && other.hasTarget && other.begun && !other.done) other.EndTween();
 	}
 
