@@ -5,6 +5,8 @@ public class CityTest : MonoBehaviour {
 	public VehicleControl vehicleControl;
 	public bool angleDown;
 	public float anglePercent;
+	// Set each frame: on a desktop platform the keys drive, and the GUI buttons below release nothing.
+	bool isDesktop;
 	
 	// Use this for initialization
 	void Start () {
@@ -16,10 +18,11 @@ public class CityTest : MonoBehaviour {
 		
 		// Desktop players and editors steer with the Horizontal axis and arrow keys. Every other
 		// platform steers by tilting the device, using accelerometer x.
-		if (Application.platform == RuntimePlatform.WindowsPlayer || 
+		isDesktop = Application.platform == RuntimePlatform.WindowsPlayer || 
 			Application.platform == RuntimePlatform.WindowsEditor ||
 			Application.platform == RuntimePlatform.OSXPlayer ||
-			Application.platform == RuntimePlatform.OSXEditor) {
+			Application.platform == RuntimePlatform.OSXEditor;
+		if (isDesktop) {
 			// While angleDown is set, anglePercent keeps its last value instead of following the
 			// axis.
 			if (!angleDown) {
@@ -80,20 +83,20 @@ public class CityTest : MonoBehaviour {
 		if (GUI.RepeatButton(new Rect(Screen.width * 0.875f, Screen.height * 0.5f, Screen.width * 0.125f, Screen.height * 0.25f), "Forward")) { 
 			vehicleControl.OnAcceleratorDown(1);
 			forwardPressed = true;
-		} else {
+		} else if (!isDesktop) {
 			vehicleControl.OnAcceleratorDown(0);
 		}		
 		if (GUI.RepeatButton(new Rect(Screen.width * 0.875f, Screen.height * 0.75f, Screen.width * 0.125f, Screen.height * 0.25f), "Backward")) {
 			vehicleControl.OnAcceleratorDown(-1);
-		} else if (!forwardPressed) {
+		} else if (!forwardPressed && !isDesktop) {
 			vehicleControl.OnAcceleratorDown(0);
 		}
 		
 		//Handle brake
 		if (GUI.RepeatButton(new Rect(Screen.width * 0.75f, Screen.height * 0.75f, Screen.width * 0.125f, Screen.height * 0.25f), "Brake")) {
-			// The brake is released on every GUI pass where the button is not held.
+			// Off the desktop, the brake is released on every GUI pass where the button is not held.
 			vehicleControl.OnBrakeDown();	
-		} else {
+		} else if (!isDesktop) {
 			vehicleControl.OnBrakeUp();	
 		}
 		

@@ -25,6 +25,26 @@ public class DogControl : MonoBehaviour {
 		stateLeftTime = 0;
 	}
 	
+	// Update is called once per frame
+	void Update () {
+		if (!GameData.isStop && !GameData.isGameOver) 
+		{
+			stateLeftTime -= Time.deltaTime;
+			if (stateLeftTime <= 0) 
+			{
+				// Every 5 seconds one of the four states is chosen, each as likely.
+				stateLeftTime += stateChangeSpeedTime;
+				switch (Random.Range(0, 4)) 
+				{
+					case 0: SetWalkState(); break;
+					case 1: SetStandState(); break;
+					case 2: SetLookRighState(); break;
+					default: SetLookLeftState(); break;
+				}
+			}
+		}
+	}
+	
 	public void SetWalkState() {
 		
 		// A walk request while something blocks the dog falls back to standing.

@@ -40,8 +40,7 @@ public class LevelButtonControl : MonoBehaviour {
 		level = Convert.ToInt32(button.name.Substring(7));
 		one.SetSprite("Num"+(level%10).ToString());
 				
-		// Level 10 itself never sets the tens digit here.
-		if(level>10)
+		if(level>=10)
 		{
 			ten.SetSprite("Num"+(level/10).ToString());
 		}

@@ -41,7 +41,10 @@ public class LevelPathFreshControl : MonoBehaviour
 	
 	void Update () 
 	{
-		
+		// The bus's progress along the station path: its distance from the first node over the path's length.
+		Spline path = stationPath.spline;
+		Car.GetInstance().currentPercent = path.ConvertNormalizedParameterToDistance(path.GetClosestPointParam(Car.GetInstance().transform.position, 5)) / length;
+		PathSimulatorControl.GetInstance().FreshTargetPosition(Car.GetInstance().currentPercent);
 	}
 
 	public void AddDestination(List<StopStage> targets)

@@ -64,7 +64,12 @@ public class SchoolBusVieControl : MonoBehaviour {
 			inNpcControl = false;
 			schoolNpcCar.enabled = inNpcControl;
 
-			if (levelPath.CurrentDestination.enabled)
+			if (levelPath.CurrentDestination.isLastStop)
+			{
+				// A last stop (the school) has no students to take or leave: the rival ends its run there.
+				hasAction = true;
+			}
+			else if (levelPath.CurrentDestination.enabled)
 			{
 				Debug.Log(currentDistanceVector + " --> " + levelPath.CurrentDestination.gameObject.name + " --> " + levelPath.currentDestinationIndex); 
 				levelPath.CurrentDestination.BeginMission(1);

@@ -80,18 +80,23 @@ public class DrivingTests
 		Assert.True(god.forward.z > 0.8f);
 	}
 
-	static VehicleControl VehicleScene()
+	static VehicleControl VehicleScene(string platform)
 	{
 		Play.Boot("CityTest");
-		Play.Do("run 0.1", "platform WindowsPlayer");
+		Play.Do("run 0.1", "platform " + platform);
 		return Play.Get<VehicleControl>("Vehicle");
 	}
 
 	[Fact]
-	public void VehicleTestSceneSteersOnTheAxisAndIsPutBackWhenItFalls()
+	public void VehicleTestSceneDrivesOnTheDesktopKeysSteersOnTheAxisAndIsPutBackWhenItFalls()
 	{
-		VehicleControl v = VehicleScene();
-		Play.Do("axis -0.5", "place Vehicle 9 -11 9 45", "run 0.1");
+		VehicleControl v = VehicleScene("WindowsPlayer");
+		Play.Do("key UpArrow", "run 0.5");
+		Assert.Equal(50f, v.rearRightWheel.motorTorque);
+		Play.Do("keyup UpArrow", "key Menu", "run 0.1");
+		Assert.Equal(0f, v.rearRightWheel.motorTorque);
+		Assert.Equal(100f, v.rearRightWheel.brakeTorque);
+		Play.Do("keyup Menu", "axis -0.5", "place Vehicle 9 -11 9 45", "run 0.1");
 		Assert.Equal(-15f, v.frontRightWheel.steerAngle);
 		Assert.Equal(new Vector3(0, 1, 0).ToString(), v.transform.position.ToString());
 		Assert.Equal(0f, v.transform.eulerAngles.y, 3);
@@ -100,7 +105,7 @@ public class DrivingTests
 	[Fact]
 	public void VehicleGuiButtonsDriveWhileHeldAndForwardIsNotCancelledByBackward()
 	{
-		VehicleControl v = VehicleScene();
+		VehicleControl v = VehicleScene("Android");
 		Play.Do("gui Forward", "run 0.1");
 		Assert.Equal(50f, v.rearRightWheel.motorTorque);
 		Play.Do("gui Backward", "run 0.1");

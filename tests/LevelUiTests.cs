@@ -32,12 +32,22 @@ public class LevelUiTests
 	}
 
 	[Fact]
-	public void RivalBusLeavesItsStudentsAtTheDropOffAndEndsAtTheSchool()
+	public void RivalBusLeavesItsStudentsAtTheDropOffAndStandsAtTheSchoolPastThePlayersFinish()
 	{
 		Play.Level(4);
 		Play.Do("run 25");
 		Assert.All(Play.Get<StopStage>("DropOffStop").studentsArray, s => Assert.Equal(2, s.studentState));
-		Assert.InRange(Play.Get<SchoolBusVieControl>("RivalBus").transform.position.x, 87, 90);
+		Transform rival = Of("RivalBus");
+		Assert.InRange(rival.position.x, 87, 90);
+		// The engine logs a script's exception and goes on.
+		System.IO.TextWriter errors = System.Console.Error;
+		System.IO.StringWriter logged = new System.IO.StringWriter();
+		System.Console.SetError(logged);
+		try { Play.Do("run 2"); Play.Park("School", 90); Play.Do("run 2"); }
+		finally { System.Console.SetError(errors); }
+		Assert.Equal("", logged.ToString());
+		Assert.True(GameData.isWin);
+		Assert.InRange(rival.position.x, 87, 90);
 	}
 
 	[Fact]
@@ -76,10 +86,12 @@ public class LevelUiTests
 	}
 
 	[Fact]
-	public void RouteBarPlacesBusAndSchoolAndCountsTheStopDownIntoRedOvertime()
+	public void RouteBarFollowsTheBusAlongTheStationPathAndCountsTheStopDownIntoRedOvertime()
 	{
 		Play.Level(2);
-		Play.Do("send RouteBar FreshTargetPosition 0.5", "send RouteBar SetSchoolPosition True");
+		// Halfway along the station path, from x 0 to 90.
+		Play.Do("place Car 45 0.5 -3 90", "run 0.1", "send RouteBar SetSchoolPosition True");
+		Assert.Equal(0.5f, Car.GetInstance().currentPercent, 0.001f);
 		Assert.Equal(-0.1f, Of("RouteBus").localPosition.x, 0.001f);
 		Assert.Equal(237.5f, Play.Get<tk2dTiledSprite>("RoutePath").dimensions.x);
 		Assert.Equal(0.95f, Of("RouteSchool").localPosition.x);

@@ -184,6 +184,7 @@ public class MenuTests
 		Assert.Equal(new[] { "LightStar", "LightStar", "LightStar" }, stars);
 		stars = Enumerable.Range(1, 3).Select(i => Play.Get<tk2dSprite>("Star" + i + "_3").CurrentSpriteName).ToArray();
 		Assert.Equal(new[] { "LightStar", "DarkStar", "DarkStar" }, stars);
+		Assert.Equal("Num1", Play.Get<tk2dSprite>("Ten_10").CurrentSpriteName);
 		// Level 2 is unplayed after a starred level, level 4 played without a star, level 5 unplayed after it.
 		Assert.Equal(Vector3.zero, GameObject.Find("Lock_2").transform.localScale);
 		Assert.Equal(Vector3.zero, GameObject.Find("Lock_4").transform.localScale);

@@ -102,10 +102,10 @@ public class TrafficTests
 		Play.Level(4);
 		Transform walker = GameObject.Find("Passerby").transform;
 		float z = walker.position.z;
-		// With Random.seed 1 it walks until its state changes at 5 s, stands until 10 s, then walks again.
+		// With Random.seed 1 it walks through its state changes at 5 and 10 s, stands from 15 s until 20 s, then walks again.
 		Play.Do("run 1");
 		Assert.NotEqual(z, walker.position.z);
-		Play.Do("run 4");
+		Play.Do("run 14");
 		z = walker.position.z;
 		Play.Do("run 2");
 		Assert.Equal(z, walker.position.z);
@@ -118,17 +118,24 @@ public class TrafficTests
 	}
 
 	[Fact]
-	public void DogStopsWhileAnyBodyIsInItsTriggerAndWalksOnWhenTheLastLeaves()
+	public void DogWalksAndStandsByItselfAndStopsWhileAnyBodyIsInItsTrigger()
 	{
 		Play.Level(4);
 		Transform dog = GameObject.Find("Dog").transform;
-		Play.Do("send Dog SetWalkState", "run 1");
+		// With Random.seed 1 its states, every 5 s, stand or look about until it walks from about 29 s to 34 s.
+		Play.Do("run 25");
+		Assert.Equal(75f, dog.position.x);
+		Play.Do("run 5");
 		float x = dog.position.x;
 		Assert.True(x > 75);
 		Play.Do("enter Dog Car", "enter Dog Cone", "run 1", "leave Dog Car", "run 1");
 		Assert.Equal(x, dog.position.x);
 		Play.Do("leave Dog Cone", "run 1");
 		Assert.True(dog.position.x > x);
+		Play.Do("run 2");
+		x = dog.position.x;
+		Play.Do("run 2");
+		Assert.Equal(x, dog.position.x);
 	}
 
 	[Fact]

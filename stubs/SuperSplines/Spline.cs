@@ -25,13 +25,48 @@ public class Spline : MonoBehaviour
 		return Quaternion.identity;
 	}
 
-	// The segment (of some length) that param falls on and how far along it; false when there is
-	// none, with a the only point there is (the first node, or the spline's own position).
-	bool FindSegment (float param, out Vector3 a, out Vector3 b, out float t)
+	// The param of the point on the path nearest to point; exact here, so iterations is not needed.
+	public float GetClosestPointParam (Vector3 point, int iterations)
+	{
+		List<Vector3> points = Points();
+		float total = 0, nearest = float.MaxValue, nearestDistance = 0;
+		for (int i = 0; i + 1 < points.Count; i++)
+		{
+			Vector3 segment = points[i + 1] - points[i];
+			float along = Mathf.Clamp(Vector3.Dot(point - points[i], segment.normalized), 0, segment.magnitude);
+			float away = (points[i] + segment.normalized * along - point).sqrMagnitude;
+			if (away < nearest)
+			{
+				nearest = away;
+				nearestDistance = total + along;
+			}
+			total += segment.magnitude;
+		}
+		return total > 0 ? nearestDistance / total : 0;
+	}
+
+	// The distance along the path from the first node to param.
+	public float ConvertNormalizedParameterToDistance (float param)
+	{
+		List<Vector3> points = Points();
+		float total = 0;
+		for (int i = 0; i + 1 < points.Count; i++) total += Vector3.Distance(points[i], points[i + 1]);
+		return Mathf.Clamp01(param) * total;
+	}
+
+	List<Vector3> Points ()
 	{
 		List<Vector3> points = new List<Vector3>();
 		foreach (Transform node in splineNodesArray)
 			if (node != null) points.Add(node.position);
+		return points;
+	}
+
+	// The segment (of some length) that param falls on and how far along it; false when there is
+	// none, with a the only point there is (the first node, or the spline's own position).
+	bool FindSegment (float param, out Vector3 a, out Vector3 b, out float t)
+	{
+		List<Vector3> points = Points();
 		a = points.Count > 0 ? points[0] : transform.position;
 		b = a;
 		t = 0;

@@ -34,12 +34,12 @@ namespace UnityEngine
 		public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
 		public static void RegisterPrefab(string path, Func<GameObject> builder) { prefabBuilders[path] = builder; }
 
-		/// <summary>Forgets every object, invoke, coroutine and pending load; registrations stay.</summary>
+		/// <summary>Forgets every object, invoke, coroutine, pending load and reported exception; registrations stay.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray()) DestroyNow(go);
 			objects.Clear(); behaviours.Clear(); waking.Clear(); invokes.Clear(); routines.Clear(); doomed.Clear(); loads.Clear();
-			prefabs.Clear();
+			prefabs.Clear(); reported.Clear();
 			pendingLevel = null;
 			loadedLevelName = null;
 			Time.time = 0; Time.deltaTime = 0;

@@ -4,8 +4,9 @@ using UnityEngine;
 
 public class tk2dBaseSprite : MonoBehaviour
 {
-	// One table for every sprite: a name gets the next id the first time anyone asks for it.
-	static readonly Dictionary<string, int> spriteIds = new Dictionary<string, int>();
+	// One table for every sprite: a name gets the next id the first time anyone asks for it. Id 0 is
+	// blank art, what a sprite shows until something sets it.
+	static readonly Dictionary<string, int> spriteIds = new Dictionary<string, int> { { "", 0 } };
 
 	public Color color = Color.white;
 	public int spriteId;
