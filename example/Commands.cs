@@ -26,6 +26,7 @@ public static class Commands
 				case "key": Input.PressKey(Key(w[1])); return "";
 				case "keyup": Input.ReleaseKey(Key(w[1])); return "";
 				case "axis": Input.SetAxis("Horizontal", Number(w[1])); return "";
+				case "tilt": Input.acceleration.x = Number(w[1]); return "";
 				case "touch": Input.TouchAt(Number(w[1]), Number(w[2])); return "";
 				case "lift": Input.Lift(); return "";
 				case "gui": GUI.heldButton = w.Length > 1 ? line.Substring(4).Trim() : null; return "";
@@ -38,7 +39,7 @@ public static class Commands
 				case "leave": EngineHost.Trigger(ColliderOf(w[1]), ColliderOf(w[2]), false); return "";
 				case "hit": EngineHost.Collide(ColliderOf(w[1]), ColliderOf(w[2])); return "";
 				case "send": Find(w[1]).SendMessage(w[2], w.Length > 3 ? w[3] : null); return "";
-				case "show": return Show(Find(w[1]));
+				case "show": return Show(Find(line.Substring(4).Trim()));
 				case "list": return string.Join("\n", EngineHost.SceneObjects().Where(g => g.transform.parent == null).SelectMany(g => Tree(g.transform, "")));
 				case "prefs": return string.Join("\n", PlayerPrefs.All.OrderBy(p => p.Key).Select(p => p.Key + " = " + p.Value));
 				case "level": return "scene " + Application.loadedLevelName + ", level " + GameData.currentLevel + ", time " + Time.time.ToString("F2", CultureInfo.InvariantCulture);

@@ -152,7 +152,9 @@ public static partial class Scenes
 			student.getOffSpline = Path("GetOffPath" + i, new Vector3(60, 0, -3.5f), new Vector3(59 + i, 0, -8));
 			GameObject body = Make("HumanCollider" + i, student);
 			Box(body, false);
-			body.AddComponent<JingtaiBody>().type = "Student";
+			JingtaiBody hitBody = body.AddComponent<JingtaiBody>();
+			hitBody.type = "Student";
+			hitBody.hitSound = Sound("StudentHitSound" + i, body);
 			student.humanCollider = body.GetComponent<Collider>();
 		}
 

@@ -204,13 +204,6 @@ public static partial class Scenes
 	static GameObject WinMenu()
 	{
 		GameWinMenu menu = Make<GameWinMenu>("WinMenu");
-		menu.s1 = Sprite("Star1", menu).gameObject;
-		menu.s2 = Sprite("Star2", menu).gameObject;
-		menu.s3 = Sprite("Star3", menu).gameObject;
-		menu.resultStars = new tk2dSprite[] { menu.s1.GetComponent<tk2dSprite>(), menu.s2.GetComponent<tk2dSprite>(), menu.s3.GetComponent<tk2dSprite>() };
-		foreach (tk2dSprite star in menu.resultStars) star.SetSprite("LightStar");
-		menu.lightStarSpriteId = menu.resultStars[0].spriteId;
-		menu.darkStarSpriteId = menu.resultStars[0].GetSpriteIdByName("DarkStar");
 		menu.nextButton = Item("WinNext", menu);
 		menu.backButton = Item("WinBack", menu);
 		menu.resetButton = Item("WinRetry", menu);
@@ -225,6 +218,15 @@ public static partial class Scenes
 		menu.studentNumText = Text("StudentNumText", menu);
 		menu.studentNumRangeText = Text("StudentNumRangeText", menu);
 		menu.trafficText = Text("TrafficText", menu);
+		// The grade's three stars pop in; each criterion has its own mark beside its text, dimmed when it is missed.
+		tk2dSprite[] stars = { Sprite("Star1", menu), Sprite("Star2", menu), Sprite("Star3", menu), Sprite("TimeMark", menu.useTimeText, 0.3f), Sprite("StudentMark", menu.studentNumText, 0.3f), Sprite("TrafficMark", menu.trafficText, 0.3f) };
+		foreach (tk2dSprite star in stars) star.SetSprite("LightStar");
+		menu.s1 = stars[0].gameObject;
+		menu.s2 = stars[1].gameObject;
+		menu.s3 = stars[2].gameObject;
+		menu.resultStars = new[] { stars[3], stars[4], stars[5] };
+		menu.lightStarSpriteId = menu.resultStars[0].spriteId;
+		menu.darkStarSpriteId = menu.resultStars[0].GetSpriteIdByName("DarkStar");
 		return menu.gameObject;
 	}
 

@@ -20,10 +20,12 @@ public class ResultsTests
 		Play.Park("School", 90);
 	}
 
-	// On level 4 the rival bus takes both students; the bus runs the red light, then waits and parks at the school.
-	static void LoseTheStudentsRunTheRedAndWait(int seconds)
+	// On level 4 the rival bus takes both students; the bus runs the red light or not, then waits and parks at the school.
+	static void LoseTheStudentsAndWait(bool runTheRed, int seconds)
 	{
-		Play.Do("run 8", "place Car 45 0.5 -3 90", "enter Car TrafficLightTrigger", "run " + seconds);
+		Play.Do("run 8", "place Car 45 0.5 -3 90");
+		if (runTheRed) Play.Do("enter Car TrafficLightTrigger");
+		Play.Do("run " + seconds);
 		Play.Park("School", 90);
 		Play.Do("run 4");
 	}
@@ -55,7 +57,7 @@ public class ResultsTests
 	public void EachStarCountsAndALowerGradeNeverOverwritesTheSavedOne()
 	{
 		Play.Level(4);
-		LoseTheStudentsRunTheRedAndWait(10);
+		LoseTheStudentsAndWait(true, 10);
 		GameWinMenu menu = Play.Get<GameWinMenu>("WinMenu(Clone)");
 		Assert.Equal(1, menu.grade);
 		Assert.Equal(1, PlayerPrefs.GetInt("Level4"));
@@ -66,16 +68,22 @@ public class ResultsTests
 		int dark = menu.darkStarSpriteId;
 		int[] stars = menu.resultStars.Select(s => s.spriteId).ToArray();
 
-		// Again, now with no more than winGold (20) seconds left: no star, and the saved 1 stays.
-		Play.Do("tap WinRetry", "run 1");
-		LoseTheStudentsRunTheRedAndWait(172);
-		Assert.Equal(0, Play.Get<GameWinMenu>("WinMenu(Clone)").grade);
-		Assert.Equal(Color.red, Text("UseTimeText").color);
-		Assert.Equal(0, Scale("Star1"));
-		Assert.Equal(1, PlayerPrefs.GetInt("Level4"));
-		// The first run's missed stars are dimmed, its earned one is not.
+		// The first run's missed marks are dimmed, its earned one is not.
 		Assert.Equal(dark, stars[1]);
 		Assert.NotEqual(dark, stars[0]);
+
+		// Again, now with no more than winGold (20) seconds left, but no violation: one star, dimming the time's own
+		// mark and not the star that pops in, and a saved 2 stays.
+		PlayerPrefs.SetInt("Level4", 2);
+		Play.Do("tap WinRetry", "run 1");
+		LoseTheStudentsAndWait(false, 172);
+		menu = Play.Get<GameWinMenu>("WinMenu(Clone)");
+		Assert.Equal(1, menu.grade);
+		Assert.Equal(Color.red, Text("UseTimeText").color);
+		Assert.Equal(dark, menu.resultStars[0].spriteId);
+		Assert.Equal(1, Scale("Star1"));
+		Assert.Equal("LightStar", Play.Get<tk2dSprite>("Star1").CurrentSpriteName);
+		Assert.Equal(2, PlayerPrefs.GetInt("Level4"));
 	}
 
 	[Fact]

@@ -79,6 +79,7 @@ public class TrafficTests
 		Play.Level(4);
 		Play.Do("hit Car HumanCollider1");
 		Assert.True(GameData.isGameOver);
+		Assert.True(Play.Get<AudioSource>("StudentHitSound1").isPlaying);
 		Play.Level(4);
 		Play.Do("place Car 10 -11 -2", "run 0.1");
 		Assert.True(GameData.isGameOver);

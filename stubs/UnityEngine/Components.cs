@@ -224,7 +224,8 @@ namespace UnityEngine
 		byte[] body;
 		public WWW(string url)
 		{
-			request = new HttpClient().GetAsync(url);
+			// An address HttpClient can't take fails the request, reported in error, as the engine's does.
+			request = Task.Run(() => new HttpClient().GetAsync(url));
 		}
 		public bool isDone { get { return request.IsCompleted; } }
 		public string error
