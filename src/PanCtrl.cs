@@ -62,7 +62,7 @@ public class PanCtrl : MonoBehaviour {
 			for (int i = 0; i < Input.touchCount; i++) 
 			{
 				Touch tempTouch = Input.GetTouch(i);
-				if (tempTouch.phase == TouchPhase.Ended && tempTouch.fingerId == fId)
+				if ((tempTouch.phase == TouchPhase.Ended || tempTouch.phase == TouchPhase.Canceled) && tempTouch.fingerId == fId)
 				{
 					isTouch = false;
 					sprite.color = new Color(1,1,1,0.6f);
@@ -82,18 +82,17 @@ public class PanCtrl : MonoBehaviour {
 			}
 			cPoint = cPoint - panCenter;
 			int sign = 0;
-			// Vector2.Angle is unsigned (0..180), so the direction comes from comparing the atan
-			// of y/x.
-			float tanFloat = Mathf.Atan(cPoint.y / cPoint.x);
-			float stanFloat = Mathf.Atan(sPoint.y / sPoint.x);
-			if (tanFloat > stanFloat)
+			// Vector2.Angle is unsigned (0..180), so the direction comes from the sign of the cross
+			// product of sPoint and cPoint: positive for an anticlockwise turn.
+			float cross = sPoint.x * cPoint.y - sPoint.y * cPoint.x;
+			if (cross > 0)
 			{
 				sign = 1;
 			} else {
 				sign = -1;
 			}
-			// Example: sPoint (100, 0) and cPoint (0, 100). y/x is +Infinity, atan gives 90° > 0°,
-			// so the wheel gains +90.
+			// Example: sPoint (100, 0) and cPoint (0, 100). The cross product is 10000 > 0, so the
+			// wheel gains +90.
 			nowAngle = sign * Vector2.Angle(cPoint, sPoint);
 
 

@@ -187,10 +187,11 @@ public class TrafficDetection : MonoBehaviour {
 			 (other.gameObject.name.Equals("Rectangle001") && other.gameObject.transform.parent != null && other.gameObject.transform.parent.gameObject.name.Equals("bridge"))
 			) {
 				// A road body or bridge deck matched by its own name and its parent's name becomes
-				// the reference for lane tracking.
+				// the reference for lane tracking; its first reading picks the side afresh.
 				inCrosStraightSamber = true;
 				currentStreetStraight = other.gameObject;
 				enterStreet_Straight_EnterTrigger = true;
+				laneState = 0;
 			} 
 			
 			if (other.gameObject.name.Equals("Street_Straight_EnterTrigger") && other.gameObject.transform.parent != null) {
@@ -199,8 +200,10 @@ public class TrafficDetection : MonoBehaviour {
 				
 						currentStreetStraight = other.gameObject;
 						enterStreet_Straight_EnterTrigger = true;
-						// Entering a new segment resets the one-time wrong-way count.
+						// Entering a new segment resets the one-time wrong-way count and the side,
+						// which the new segment's axes read afresh.
 						hasBeCountReverseLane = false;
+						laneState = 0;
 				} 
 			}
 	}

@@ -302,7 +302,7 @@ public class TutorialControl : MonoBehaviour {
 		next.gameObject.SetActive(false);
 		// Always the last tip, so tutorials must not be empty. Shown once only.
 		tutorials[tutorials.Length -1].SetActive(true);
-		Invoke("HideCurrentTutorialTip", tipShowTime);
+		Invoke("InvokeHideCurrentTutorialTip", tipShowTime);
 		showParkingTip = false;
 	}
 	

@@ -60,6 +60,9 @@ public class DrivingTests
 		Play.Do("touch 250 96", "run 0.1", "touch 250 162", "run 1");
 		Assert.Equal(-15f, car.targetSteeringAngle, 0);
 		Assert.InRange(car.wfl.steerAngle, -10f, -9f);
+		// On across the vertical above the centre, still anticlockwise: the wheel turns on to its full left.
+		Play.Do("touch 118 162", "run 0.1");
+		Assert.Equal(-30f, car.targetSteeringAngle);
 		Play.Do("platform WindowsPlayer", "axis 1", "run 0.1");
 		Assert.Equal(30f, car.targetSteeringAngle);
 	}

@@ -133,6 +133,9 @@ public class LevelUiTests
 		Play.Do("tap MapCloseButton", "run 1.1");
 		Assert.Equal("drive to the park", shown());
 		Assert.True(GameMain.GetInstance().countTime);
+		// The parking tip, the last, shows and hides after tipShowTime; nothing in the game sends it.
+		Play.Do("send Tutorial ShowParkingTip", "run 2.1");
+		Assert.Equal("", shown());
 		Play.Do("hold GasButton", "run 1.1");
 		Assert.False(tutorial.gameObject.activeSelf);
 	}

@@ -25,6 +25,11 @@ public class TrafficTests
 		Play.Do("place Car 10 0.5 2 30", "run 0.1");
 		Assert.Equal(2, Rules.illegalTrafficCount);
 		Assert.True(main.theYellowLine.isShow);
+		// On to a segment that runs the other way, where the same spot is the other side: read afresh, not a crossing.
+		Play.Do("leave Car Street_Straight_EnterTrigger", "leave Car Street_Straight");
+		GameObject.Find("Street_Straight").transform.rotation = Quaternion.Euler(-90, 180, 0);
+		Play.Do("enter Car Street_Straight", "enter Car Street_Straight_EnterTrigger", "run 0.1");
+		Assert.Equal(2, Rules.illegalTrafficCount);
 	}
 
 	[Fact]
