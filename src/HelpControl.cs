@@ -64,11 +64,12 @@ public class HelpControl : MonoBehaviour {
 			GameData.LoadStartSurface();
 		}
 		
-		// Runs every frame; page 0 hides the back button, the last page hides next, any other page
-		// shows both.
+		// Runs every frame; page 0 hides the back button and shows next, the last page hides next,
+		// any other page shows both.
 		if(currentPage==0)
 		{
 			b_prePage.gameObject.SetActive(false);
+			b_nextPage.gameObject.SetActive(true);
 		}
 		else if(currentPage==helpPages.Length-1)
 		{

@@ -142,6 +142,7 @@ public class LevelButtonControl : MonoBehaviour {
 			{
 				item.gameObject.transform.localScale = Vector3.one;
 			}
+			button.OnClick -= LoadLevel;
 			button.OnClick += LoadLevel;
 			button.enabled = true;
 		}
@@ -160,8 +161,6 @@ public class LevelButtonControl : MonoBehaviour {
 	
 	void OnDisable()
 	{
-		// LoadLevel may have been added more than once in OnEnable; one removal leaves any extra
-		// copies attached.
 		button.OnClick -= LoadLevel;
 	}
 

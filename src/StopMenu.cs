@@ -48,7 +48,7 @@ public class StopMenu : MonoBehaviour
     {
         GameData.isActiveGasBtn = false;
         gameObject.active = true;
-        transform.localScale = new Vector3(1, 1, 1);
+        transform.localScale = new Vector3(0, 0, 1);
         GameData.isStop = true;
 
         iTween.ScaleTo(gameObject, iTween.Hash("name", "stopmenu", "time", 0.3, "x", 1, "y", 1, "EaseType", "easeOutBack"));

@@ -35,9 +35,6 @@ public class StrangerControl : MonoBehaviour
             hitSound.mute = !GameData.isOnSound;
         }
         SetStandState();
-        // Speed is scaled once by the first frame's deltaTime, so the per-frame step is fixed
-        // after that and depends on the frame rate.
-        walkSpeed *= Time.deltaTime;
         passedTime = 0f;
         clampedParam = WrapValue(passedTime + offSet, 0f, 1f, wrapMode);
         transform.position = pathSpline.GetPositionOnSpline(clampedParam);
@@ -68,7 +65,7 @@ public class StrangerControl : MonoBehaviour
             {
                 // offSet moves the walker's start point on the spline; with Loop wrapping, 1.2
                 // maps to 0.2.
-                passedTime += walkSpeed;
+                passedTime += walkSpeed * Time.deltaTime;
 
                 clampedParam = WrapValue(passedTime + offSet, 0f, 1f, wrapMode);
                 transform.position = pathSpline.GetPositionOnSpline(clampedParam);

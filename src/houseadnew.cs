@@ -36,6 +36,7 @@ public class houseadnew : MonoBehaviour {
 	
 	
 	void OnClick(){
+		if (!loadedinfo) return;
 		print ("click");
 		StartCoroutine(makeclick());
 	}
@@ -49,6 +50,7 @@ public class houseadnew : MonoBehaviour {
 
 		
 		string[] arr = www.text.Split(new string[] { "-vg-" }, System.StringSplitOptions.None);
+		if (arr.Length < 3) yield break;
 		
 		bannerurl=arr[1].ToString();
 		www = new WWW(arr[2].ToString());
