@@ -1,4 +1,4 @@
-// Jobs 7, 8 and 23: the level clock, the driving controls and cameras, and the vehicle test scene.
+// The level clock, the driving controls and cameras, and the vehicle test scene.
 using UnityEngine;
 using Xunit;
 

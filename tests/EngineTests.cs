@@ -1,4 +1,4 @@
-// The engine behaviour that the jobs rest on, through the game's own scripts and the frame call.
+// The engine behaviour that the game rests on, through the game's own scripts and the frame call.
 using UnityEngine;
 using Xunit;
 

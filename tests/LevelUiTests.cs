@@ -1,4 +1,4 @@
-// The driving level's own screens: rival bus, minimap, route bar, tutorial, tips on approach, pause and game over (jobs 14-20).
+// The driving level's own screens: rival bus, minimap, route bar, tutorial, tips on approach, pause and game over.
 using System.Linq;
 using UnityEngine;
 using Xunit;

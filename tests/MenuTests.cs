@@ -1,4 +1,4 @@
-// Jobs 1-6: boot, title screen, settings, help, level select and loading a level, through the player's commands.
+// Boot, title screen, settings, help, level select and loading a level, through the player's commands.
 using System;
 using System.Collections.Generic;
 using System.IO;

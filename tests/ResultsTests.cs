@@ -1,4 +1,4 @@
-// The results screen and its house ad (jobs 21 and 22): the grade, its texts and saved best, the stars, the buttons, the banner.
+// The results screen and its house ad: the grade, its texts and saved best, the stars, the buttons, the banner.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Job 24: the small parts (flashing, pulsing, overlay, water, tree shadow, rename, ortho camera, load progress, prize box, painter, strings, GameData's loads).
+// The small parts (flashing, pulsing, overlay, water, tree shadow, rename, ortho camera, load progress, prize box, painter, strings, GameData's loads).
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;

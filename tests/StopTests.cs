@@ -1,4 +1,4 @@
-// Job 9 (pick up and drop off), the parking rule it rests on and the stops' order along the station path.
+// Picking up and dropping off, the parking rule it rests on and the stops' order along the station path.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 10 to 13: traffic rules, crashes, walkers and NPC traffic, with the rules they rest on.
+// Traffic rules, crashes, walkers and NPC traffic, with the rules they rest on.
 using UnityEngine;
 using Xunit;
 
