@@ -45,7 +45,7 @@ public class GameOverMenu : MonoBehaviour {
 	 //Use this for initialization
 	void Start () {
         transform.localScale = new Vector3(0, 0, 1);
-        retryButton.OnClick += OnReSet;
+        retryButton.OnClick += OnReset;
         moreButton.OnClick += OnMoreGame;
         
 	}
@@ -54,7 +54,7 @@ public class GameOverMenu : MonoBehaviour {
         Debug.Log("OnMoreGame");
     }
 
-    void OnReSet()
+    void OnReset()
     {
         GameData.Reset();
         GameData.LoadLoading();

@@ -57,10 +57,10 @@ public class GasBtnCon : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
        
-        Test007 ();
+        UpdateGasPedal ();
 		
 	}
-    void Test007()
+    void UpdateGasPedal()
     {
         
         if (isTouch)

@@ -174,7 +174,7 @@ public class StartSurfaceControl : MonoBehaviour
 
     void ShowStartGameBtn()
     {
-        // The three buttons are disabled while sliding in; BtnIsPress, run when the last tween
+        // The three buttons are disabled while sliding in; EnableButtons, run when the last tween
         // (delay 0.6 s) completes, turns them back on.
         b_StartGame.enabled = false;
         b_Help.enabled = false;
@@ -192,7 +192,7 @@ public class StartSurfaceControl : MonoBehaviour
        
         HOTween.To(b_MoreGame.transform, 1, new TweenParms().
              Prop("position", b_MoreGamePosition).
-             OnComplete(BtnIsPress).
+             OnComplete(EnableButtons).
              Ease(EaseType.EaseOutExpo).Delay(0.6f)
             );
     }
@@ -210,12 +210,12 @@ public class StartSurfaceControl : MonoBehaviour
     {
         HOTween.To(b_MoreGame.transform, 1, new TweenParms().
              Prop("position", b_MoreGamePosition).
-             OnComplete(BtnIsPress).
+             OnComplete(EnableButtons).
              Ease(EaseType.EaseOutExpo)
             );
     }
 
-    void BtnIsPress()
+    void EnableButtons()
     {
         b_StartGame.enabled = true;
         b_Help.enabled = true;

@@ -38,9 +38,9 @@ public class TheWrongSide : MonoBehaviour {
         text.color = new Color(1, 0, 0, 0);
         HOTween.To(text, 2f, new TweenParms()
         .Prop("color", new Color(1, 0, 0, 0))
-        .OnComplete(OnComplete01));
+        .OnComplete(OnHideComplete));
     }
-    void OnComplete01()
+    void OnHideComplete()
     {
         isShow=false;
     }

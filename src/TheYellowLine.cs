@@ -37,7 +37,7 @@ public class TheYellowLine : MonoBehaviour {
         isShow = false;
         text.color = new Color(1, 0, 0, 0);
     }
-    void OnComplete01()
+    void OnHideComplete()
     {
 
     }
