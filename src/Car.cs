@@ -152,16 +152,16 @@ public class Car : MonoBehaviour {
 			for (int i = 0; i < students.Length; i++) 
 			{
 				// Each student joins the pick-up area nearest to it; ties keep the lower index.
-				float distant = Vector3.Distance(students[i].transform.position, getOnAreas[0].transform.position);
-				float minDistant = distant;
+				float distance = Vector3.Distance(students[i].transform.position, getOnAreas[0].transform.position);
+				float minDistance = distance;
 				int index = 0;
 				for (int j = 1; j < getOnAreas.Length; j++) 
 				{
-					distant = Vector3.Distance(students[i].transform.position, getOnAreas[j].transform.position);
-					if (distant < minDistant) 
+					distance = Vector3.Distance(students[i].transform.position, getOnAreas[j].transform.position);
+					if (distance < minDistance) 
 					{
 						index = j;
-						minDistant = distant;
+						minDistance = distance;
 					} 
 				}
 				getOnAreasControls[index].AddStudent(studentControls[i]);
@@ -176,14 +176,14 @@ public class Car : MonoBehaviour {
 			
 			//学生的目的地
 			int begin = Random.Range(0, students.Length - 1);
-			int index2 = 0;
+			int offAreaIndex = 0;
 			for (int i = 0; i < students.Length; i++) 
 			{
 				// Round-robin from an offset: with 3 drop-off areas and begin 1, students 0,1,2,3
 				// go to areas 1,2,0,1. Throws divide-by-zero if every drop-off area was a last
 				// stop.
-				index2 = (i + begin) % getOffAreasControls.Count;
-				getOffAreasControls[index2].AddStudent(studentControls[i]);
+				offAreaIndex = (i + begin) % getOffAreasControls.Count;
+				getOffAreasControls[offAreaIndex].AddStudent(studentControls[i]);
 			}
 			
 			//把所有的起始点 终点加到小地图上面
@@ -206,13 +206,13 @@ public class Car : MonoBehaviour {
 			
 			//学生的目的地
 			int begin = Random.Range(0, students.Length - 1);
-			int index2 = 0;
+			int offAreaIndex = 0;
 			for (int i = 0; i < students.Length; i++) 
 			{
-				index2 = (i + begin) % getOffAreasControls.Count;
-				getOffAreasControls[index2].AddStudent(studentControls[i]);
+				offAreaIndex = (i + begin) % getOffAreasControls.Count;
+				getOffAreasControls[offAreaIndex].AddStudent(studentControls[i]);
 				
-				students[i].transform.parent.parent = getOffAreasControls[index2].transform;
+				students[i].transform.parent.parent = getOffAreasControls[offAreaIndex].transform;
 				students[i].transform.parent.localPosition = Vector3.zero;
 				students[i].transform.parent.localRotation = Quaternion.Euler(Vector3.up * -90.0f);
 				studentControls[i].studentState = 1;

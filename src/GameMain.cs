@@ -300,14 +300,14 @@ public class GameMain : MonoBehaviour {
 
 
             // Negative remaining time is shown as 0. For example, 125.7 seconds shows as 02:05.
-            int time = (int)GameData.gameTime;
-            if (time < 0)
+            int seconds = (int)GameData.gameTime;
+            if (seconds < 0)
             {
-                time = 0;
+                seconds = 0;
             }
             // This assignment is overwritten by the mm:ss format on the next line.
-            Timetext.text = time + "s";
-            Timetext.text = (time/60).ToString("D2")+":"+(time%60).ToString("D2");
+            Timetext.text = seconds + "s";
+            Timetext.text = (seconds/60).ToString("D2")+":"+(seconds%60).ToString("D2");
             Timetext.Commit();
 
             if (tipShowTime > 0) {

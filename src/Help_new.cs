@@ -8,20 +8,20 @@ public class Help_new: MonoBehaviour {
 	
 	public tk2dUIItem b_Goback;
 	public tk2dUIItem scrollButton;
-	private float touchChangX;
-	private bool flag;
+	private float touchBeginY;
+	private bool isPressing;
 	private float x;
 	private float y;
 	private float z;	
-	private float x1;
-	private float y1;
-	private float z1;
+	private float barX;
+	private float barY;
+	private float barZ;
 	public Vector3 currentPosition;
 	public float scrollScale=-0.7f;
 	public float leftPosition=-1.1f;
 	private Transform _transform;
 	public GameObject shuGang;
-	private Transform tr;
+	private Transform barTransform;
 	public Vector2 verticalLimit;
 	public Vector3 targetPosition;	
 	public int state1;
@@ -33,27 +33,27 @@ public class Help_new: MonoBehaviour {
 
 	void Start () 
 	{
-		flag=false;
-		touchChangX=0;
+		isPressing=false;
+		touchBeginY=0;
 		_transform = gameObject.transform;
 		x=_transform.position.x;
 		y=_transform.position.y;
 		z=_transform.position.z;
 		targetPosition = _transform.position;
-		tr = shuGang.transform;
-		x1=tr.position.x;
-		y1=tr.position.y;
-		z1=tr.position.z;
+		barTransform = shuGang.transform;
+		barX=barTransform.position.x;
+		barY=barTransform.position.y;
+		barZ=barTransform.position.z;
 	}
 
 	void Update () 
 	{
 		// The y values are captured once per press, so each drag offset is measured from where the
 		// press began.
-		if (Input.GetMouseButtonDown(0)&& flag==false)
+		if (Input.GetMouseButtonDown(0)&& isPressing==false)
 		{
 			currentPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			touchChangX = currentPosition.y;
+			touchBeginY = currentPosition.y;
 			if(currentPosition.x<leftPosition){
 				state1=0;
 			}else{
@@ -61,36 +61,35 @@ public class Help_new: MonoBehaviour {
 			}
 
 			y=_transform.position.y;
-			y1=tr.position.y;
-			flag=true;
+			barY=barTransform.position.y;
+			isPressing=true;
 		}
 		if (Input.GetMouseButtonUp(0))
 		{			
-			flag = false;
+			isPressing = false;
 		}
 
-		if (Input.GetMouseButton(0)&&flag==true)
+		if (Input.GetMouseButton(0)&&isPressing==true)
 		{
 			currentPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			float pos = touchChangX - currentPosition.y;
+			float dragDistance = touchBeginY - currentPosition.y;
 			if(state1==1){
 
-				targetPosition.y = y - pos;
+				targetPosition.y = y - dragDistance;
 				targetPosition.y = Mathf.Clamp(targetPosition.y, verticalLimit.x, verticalLimit.y); 
 				_transform.position = targetPosition;
 				 // With scrollScale -0.7, dragging content up 1 unit moves the bar down 0.7.
-				 pos = pos*scrollScale;
+				 dragDistance = dragDistance*scrollScale;
 				// The bar is held within 0.7 units starting 0.6 below verticalLimit.x.
-				tr.position = new Vector3(x1, Mathf.Clamp(y1 - pos, -0.6f+verticalLimit.x, 0.1f+verticalLimit.x), z1);
+				barTransform.position = new Vector3(barX, Mathf.Clamp(barY - dragDistance, -0.6f+verticalLimit.x, 0.1f+verticalLimit.x), barZ);
 			}else if(state1==0){
 
 				// Dividing by the negative scale moves the content opposite the bar and faster,
 				// 1/0.7 times the drag.
-				targetPosition.y = y - pos/scrollScale;
+				targetPosition.y = y - dragDistance/scrollScale;
 				targetPosition.y = Mathf.Clamp(targetPosition.y, verticalLimit.x, verticalLimit.y); 
 				_transform.position = targetPosition;
-				 pos = pos/1;
-				tr.position = new Vector3(x1, Mathf.Clamp(y1 - pos, -0.6f+verticalLimit.x, 0.1f+verticalLimit.x), z1);
+				barTransform.position = new Vector3(barX, Mathf.Clamp(barY - dragDistance, -0.6f+verticalLimit.x, 0.1f+verticalLimit.x), barZ);
 			}
 			
 			

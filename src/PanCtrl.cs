@@ -15,7 +15,7 @@ public class PanCtrl : MonoBehaviour {
 	private bool isTouch;
 	private int fId;
 	private Touch nowTouch;
-	private int fint = -1;
+	private int touchIndex = -1;
 	public int maxSteer = 90;
 	private tk2dSprite sprite;
 	void Start ()
@@ -49,7 +49,7 @@ public class PanCtrl : MonoBehaviour {
 					sprite.color = new Color(1,1,1,1);
 					fId = tempTouch.fingerId;
 					nowTouch = tempTouch;
-					fint = i;
+					touchIndex = i;
 					cPoint.Set(nowTouch.position.x, nowTouch.position.y);
 					cPoint = cPoint - panCenter;
 					sPoint = cPoint;

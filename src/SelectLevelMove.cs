@@ -1,9 +1,9 @@
 using UnityEngine;
 
 public class SelectLevelMove : MonoBehaviour {
-    private float touchChangX = 0f;
+    private float touchBeginX = 0f;
     //跳转变量
-    private bool flag = false;
+    private bool isPressing = false;
     private bool isMove;
     public float heightOffset;
     public GameObject[] pages;
@@ -11,30 +11,30 @@ public class SelectLevelMove : MonoBehaviour {
     public float pageInterval=3.5f;
 	// Use this for initialization
 	void Start () {
-	    flag = false;
-        touchChangX = 0f;
+	    isPressing = false;
+        touchBeginX = 0f;
         isMove = false;
         iTween.MoveTo(gameObject, new Vector3(-pageInterval * currentPage, -0.14f + heightOffset, 0), 0.9f);
 	}
 	
 	// Update is called once per frame
 	void Update () {
-        if (Input.GetMouseButtonDown(0) && !flag)
+        if (Input.GetMouseButtonDown(0) && !isPressing)
         {
-            touchChangX = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
-            flag = true;
+            touchBeginX = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
+            isPressing = true;
         }
         if (Input.GetMouseButtonUp(0))
         {
-            flag = false;
+            isPressing = false;
             isMove = false;
         }
-        if (Input.GetMouseButton(0) && flag)
+        if (Input.GetMouseButton(0) && isPressing)
         {
             if (!isMove)
             {
-                float touchChangX2 = touchChangX - Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
-                if (touchChangX2 > 0.5f)
+                float dragDistance = touchBeginX - Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
+                if (dragDistance > 0.5f)
                 {
                     isMove = true;
                     if (currentPage < pages.Length - 1)
@@ -43,7 +43,7 @@ public class SelectLevelMove : MonoBehaviour {
                         iTween.MoveTo(gameObject, new Vector3(-pageInterval * currentPage, -0.14f + heightOffset, 0), 0.9f);
                     }
                 }
-                if (touchChangX2 < -0.5f)
+                if (dragDistance < -0.5f)
                 {
                     isMove = true;
                     if (currentPage > 0)

@@ -249,8 +249,8 @@ void OnCollisionEnter(Collision collision) {
     	 } else {
 			 // Outside City, every collision counts unless the object has a JingtaiBody whose
 			 // Human() returns true.
-			 JingtaiBody jiangtaiBody = collision.collider.gameObject.GetComponent("JingtaiBody") as JingtaiBody;
-				if (jiangtaiBody != null && jiangtaiBody.Human())	
+			 JingtaiBody jingtaiBody = collision.collider.gameObject.GetComponent("JingtaiBody") as JingtaiBody;
+				if (jingtaiBody != null && jingtaiBody.Human())	
         	    {
         	    }else
             	{
