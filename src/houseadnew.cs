@@ -30,7 +30,7 @@ public class houseadnew : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		transform.parent.transform.parent.transform.parent.transform.parent.name="housead";
+		transform.parent.parent.parent.parent.name="housead";
 		StartCoroutine(loadbanner());
 	}
 	
@@ -52,8 +52,8 @@ public class houseadnew : MonoBehaviour {
 		string[] arr = www.text.Split(new string[] { "-vg-" }, System.StringSplitOptions.None);
 		if (arr.Length < 3) yield break;
 		
-		bannerurl=arr[1].ToString();
-		www = new WWW(arr[2].ToString());
+		bannerurl=arr[1];
+		www = new WWW(arr[2]);
 		
 		bannerimg=new Texture2D(300, 250, TextureFormat.RGB24, false);
 		
@@ -63,13 +63,11 @@ public class houseadnew : MonoBehaviour {
 		
 			
 			print ("start "+Screen.width);
-			float ratioscale =1f;
 			newObjectWidth = bwidth;
 			newObjectHeight = bheight;
 			
 			
 			
-			Vector3 scale = new Vector3 ((float)(Screen.width/800), (float)(Screen.height/600),1);
 
 			loadedinfo=true; 
 			
