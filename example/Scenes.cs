@@ -146,7 +146,7 @@ public static partial class Scenes
 		move.pages = new GameObject[3];
 		for (int page = 0; page < 3; page++)
 		{
-			move.pages[page] = Make("Page" + (page + 1), move, 3.5f * page);
+			move.pages[page] = Make("Page" + (page + 1), move, move.pageInterval * page);
 			for (int i = 0; i < 10; i++)
 			{
 				int level = page * 10 + i + 1;
@@ -178,7 +178,7 @@ public static partial class Scenes
 		help.dots = new tk2dSprite[3];
 		for (int i = 0; i < 3; i++)
 		{
-			help.helpPages[i] = Make("HelpPage" + (i + 1), help.pagesParent.transform, 3.5f * i);
+			help.helpPages[i] = Make("HelpPage" + (i + 1), help.pagesParent.transform, help.pageInterval * i);
 			help.dots[i] = Sprite("Dot" + (i + 1), help, -0.2f + 0.2f * i, -0.8f);
 			help.dots[i].SetSprite(i == 0 ? "LightDot" : "DarkDot");
 		}
